@@ -1,0 +1,84 @@
+using System;
+
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.HtmlControls;
+using System.Web.UI.Design;
+using DayPilot.Web.Ui.Recurrence;
+
+namespace DayPilot.Web.Ui.Events.Month
+{
+    /// <summary>
+    /// Event arguments for the <see cref="DayPilot.Web.Ui.DayPilotMonth.BeforeEventRender"/> event.
+    /// </summary>
+    public class BeforeEventRecurrenceEventArgs
+    {
+        /// <summary>
+        /// Every field except rule is copied once from the event at construction. A handler can
+        /// change only the recurrence rule.
+        /// </summary>
+        private readonly string val;
+        private readonly TagCollection tag;
+        private readonly DateTime start;
+        private readonly DateTime end;
+        private readonly string text;
+        private RecurrenceRule rule;
+
+        internal BeforeEventRecurrenceEventArgs(DayPilot.Web.Ui.Data.Event e, string[] tagFields)
+        {
+            val = e.Id;
+            // Built from the control's tag field names and the event's tag values.
+            tag = new TagCollection(tagFields, e.Tags);
+            start = e.Start;
+            end = e.End;
+            text = e.Text;
+        }
+
+        /// <summary>
+        /// Event ID.
+        /// </summary>
+        public string Value
+        {
+            get { return val; }
+        }
+
+        /// <summary>
+        /// Event start
+        /// </summary>
+        public DateTime Start
+        {
+            get { return start; }
+        }
+
+        /// <summary>
+        /// Event end
+        /// </summary>
+        public DateTime End
+        {
+            get { return end; }
+        }
+
+        /// <summary>
+        /// Event text
+        /// </summary>
+        public string Text
+        {
+            get { return text; }
+        }
+
+        public TagCollection Tag
+        {
+            get { return tag; }
+        }
+
+        /// <summary>
+        /// Null unless a handler assigns a rule.
+        /// </summary>
+        public RecurrenceRule Rule
+        {
+            get { return rule; }
+            set { rule = value; }
+        }
+    }
+}

@@ -1,0 +1,46 @@
+using System;
+using DayPilot.Json;
+
+namespace DayPilot.Web.Ui.Events.Scheduler
+{
+    public class EventDeleteEventArgs : DayPilotEventArgs
+    {
+        /// <summary>
+        /// ResourceId comes from the "resource" parameter. Tag is built even when the "tag" entry
+        /// is absent.
+        /// </summary>
+        internal EventDeleteEventArgs(JsonData parameters, JsonData data)
+        {
+            Id = (string) parameters["id"];
+            Start = (DateTime) parameters["start"];
+            End = (DateTime) parameters["end"];
+            Text = (string) parameters["text"];
+            ResourceId = (string) parameters["resource"];
+            Tag = new TagCollection(parameters["tag"]);
+            RecurrentMasterId = (string) parameters["recurrentMasterId"];
+            Data = data;
+        }
+
+        public string Text { get; private set; }
+        public DateTime Start { get; private set; }
+        public DateTime End { get; private set; }
+        public string Id { get; private set; }
+        public TagCollection Tag { get; private set; }
+        public string ResourceId { get; private set; }
+        public string RecurrentMasterId { get; private set; }
+
+        /// <summary>
+        /// True only when both RecurrentMasterId and Id are set. With a master ID but a null Id,
+        /// only Recurrent is true.
+        /// </summary>
+        public bool RecurrentException
+        {
+            get { return Recurrent && Id != null; }
+        }
+
+        public bool Recurrent
+        {
+            get { return RecurrentMasterId != null; }
+        }
+    }
+}
