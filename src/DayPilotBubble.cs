@@ -310,7 +310,7 @@ namespace DayPilot.Web.Ui
 
             // Script includes are keyed by type and name, so common.js is included only once even
             // if something else registers it under the same type and key.
-            DayPilot.Web.Ui.Ajax.ScriptManagerHelper.RegisterClientScriptInclude(this, typeof(DayPilotCalendar), "common.js", GetResourceUrl("Common.js"));
+            DayPilot.Web.Ui.Ajax.ScriptManagerHelper.RegisterClientScriptInclude(this, typeof(DayPilotBubble), "common.js", GetResourceUrl("Common.js"));
             DayPilot.Web.Ui.Ajax.ScriptManagerHelper.RegisterClientScriptInclude(this, typeof(DayPilotBubble), "bubble.js", GetResourceUrl("Bubble.js"));
 
             // The key includes ClientID, so each bubble on the page gets its own init script.

@@ -184,7 +184,7 @@ namespace DayPilot.Web.Ui
             JsInitDatePicker js = new JsInitDatePicker(this);
             // The key includes ClientID, so each picker on a page registers its own start-up
             // script exactly once.
-            ScriptManagerHelper.RegisterStartupScript(this, typeof(DayPilotNavigator), ClientID + "object", js.GetCode(), false);
+            ScriptManagerHelper.RegisterStartupScript(this, typeof(DayPilotDatePicker), ClientID + "object", js.GetCode(), false);
         }
 
         /// <summary>
@@ -210,8 +210,8 @@ namespace DayPilot.Web.Ui
             Target = FindTarget(TargetID);
             // Each include is keyed by type and name, so several controls on one page add each
             // file only once.
-            ScriptManagerHelper.RegisterClientScriptInclude(this, typeof(DayPilotCalendar), "common.js", GetResourceUrl("Common.js"));
-            ScriptManagerHelper.RegisterClientScriptInclude(this, typeof(DayPilotNavigator), "navigator.js", GetResourceUrl("Navigator.js"));
+            ScriptManagerHelper.RegisterClientScriptInclude(this, typeof(DayPilotBubble), "common.js", GetResourceUrl("Common.js"));
+            ScriptManagerHelper.RegisterClientScriptInclude(this, typeof(DayPilotDatePicker), "navigator.js", GetResourceUrl("Navigator.js"));
             ScriptManagerHelper.RegisterClientScriptInclude(this, typeof(DayPilotDatePicker), "datepicker.js", GetResourceUrl("Datepicker.js"));
 
             base.OnLoad(e);

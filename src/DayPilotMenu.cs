@@ -9,7 +9,6 @@ using System.ComponentModel;
 using System.Web.UI.Design;
 using System.Security.Permissions;
 using System.Drawing.Design;
-using DayPilot.Web.Ui.Design.List;
 
 namespace DayPilot.Web.Ui
 {
@@ -39,7 +38,7 @@ namespace DayPilot.Web.Ui
             // Common.js is keyed by the DayPilotCalendar type. Other controls registering the same
             // type and key share one include per page. It is registered before Menu.js, and
             // includes are emitted in registration order.
-            DayPilot.Web.Ui.Ajax.ScriptManagerHelper.RegisterClientScriptInclude(this, typeof(DayPilotCalendar), "common.js", GetResourceUrl("Common.js"));
+            DayPilot.Web.Ui.Ajax.ScriptManagerHelper.RegisterClientScriptInclude(this, typeof(DayPilotBubble), "common.js", GetResourceUrl("Common.js"));
             DayPilot.Web.Ui.Ajax.ScriptManagerHelper.RegisterClientScriptInclude(this, typeof(DayPilotMenu), "menu.js", GetResourceUrl("Menu.js"));
 
             // Keys include ClientID so several menus on one page don't overwrite each other. With

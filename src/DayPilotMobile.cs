@@ -15,7 +15,6 @@ using DayPilot.Web.Ui.Data;
 using DayPilot.Web.Ui.Design;
 using DayPilot.Web.Ui.Enums;
 using DayPilot.Web.Ui.Mobile;
-using TemplateData=DayPilot.Web.Ui.Data.TemplateData;
 
 
 namespace DayPilot.Web.Ui
@@ -387,7 +386,7 @@ namespace DayPilot.Web.Ui
             {
                 DateTime date = StartDate.AddDays(i);
                 // The header text uses HeaderDateFormat with the current culture.
-                Day d = new Day(date, date, date.ToString(HeaderDateFormat), null, 1, null);
+                Day d = new Day(date, date.AddDays(1), date.ToString(HeaderDateFormat), null, 1, null);
                 // Without bound data, the day stays empty and only the business marks and free
                 // links render.
                 if (ViewState["Items"] != null) d.Load((ArrayList)ViewState["Items"]);

@@ -11,7 +11,7 @@ using System.Globalization;
 using DayPilot.Web.Ui.Events;
 using DayPilot.Web.Ui.Events.Bubble;
 using DayPilot.Web.Ui.Enums;
-using DayPilot.Web.Ui.Events.Scheduling;
+using DayPilot.Web.Ui.Events.Scheduler;
 using DayPilot.Utils;
 using DayPilot.Web.Ui.Events.Calendar;
 using DayPilot.Web.Ui.Events.Dynamic;
@@ -23,9 +23,13 @@ using DayPilot.Web.Ui.Design;
 using System.Web.UI.Design;
 using DayPilot.Json;
 using DayPilot.Web.Ui.Json;
+using CommandEventArgs = DayPilot.Web.Ui.Events.CommandEventArgs;
+using CommandEventHandler = DayPilot.Web.Ui.Events.CommandEventHandler;
+using RefreshEventArgs = DayPilot.Web.Ui.Events.RefreshEventArgs;
+using RefreshEventHandler = DayPilot.Web.Ui.Events.RefreshEventHandler;
 
 namespace DayPilot.Web.Ui {
-    [ToolboxBitmap(typeof(Calendar)), PersistChildren(false), ParseChildren(true)]
+    [ToolboxBitmap(typeof(System.Web.UI.WebControls.Calendar)), PersistChildren(false), ParseChildren(true)]
     [AspNetHostingPermission(SecurityAction.InheritanceDemand, Level = AspNetHostingPermissionLevel.Minimal)]
     [AspNetHostingPermission(SecurityAction.LinkDemand, Level = AspNetHostingPermissionLevel.Minimal)]
     [DefaultProperty(null)]
@@ -175,7 +179,7 @@ namespace DayPilot.Web.Ui {
     protected override void OnLoad(EventArgs e) {
             // This is required for DayPilot.Web.UI.Ajax namespace
             Page.ClientScript.GetCallbackEventReference(this, null, null, null, null, true);
-            Page.ClientScript.RegisterClientScriptInclude(typeof(DayPilotCalendar), "Common.js", GetResourceUrl("Common.js"));
+            Page.ClientScript.RegisterClientScriptInclude(typeof(DayPilotBubble), "common.js", GetResourceUrl("Common.js"));
             Page.ClientScript.RegisterClientScriptInclude(typeof(DayPilotSchedulerDynamic), "DayPilotSchedulerDynamic.js", GetResourceUrl("SchedulerDynamic.js"));
 
             if (Context.Request.Params[ClientID + "_vsupdate"] != null) {
@@ -234,19 +238,19 @@ namespace DayPilot.Web.Ui {
             writer.RenderBeginTag(HtmlTextWriterTag.Tr);
             writer.AddStyleAttribute(HtmlTextWriterStyle.Width, RowHeaderWidth + "px");
             writer.AddStyleAttribute(HtmlTextWriterStyle.BackgroundColor, ColorTranslator.ToHtml(RowHeaderBackColor));
-            writer.AddStyleAttribute(HtmlTextWriterStyle.Border, "1px solid " + ColorTranslator.ToHtml(BorderColor));
+            writer.AddStyleAttribute("border", "1px solid " + ColorTranslator.ToHtml(BorderColor));
             writer.RenderBeginTag(HtmlTextWriterTag.Td);
             writer.Write("&nbsp;");
             writer.RenderEndTag();
             writer.AddStyleAttribute(HtmlTextWriterStyle.BackgroundColor, ColorTranslator.ToHtml(RowHeaderBackColor));
-            writer.AddStyleAttribute(HtmlTextWriterStyle.Border, "1px solid " + ColorTranslator.ToHtml(BorderColor));
+            writer.AddStyleAttribute("border", "1px solid " + ColorTranslator.ToHtml(BorderColor));
             writer.RenderBeginTag(HtmlTextWriterTag.Td);
             writer.Write("&nbsp;");
             writer.RenderEndTag();
             writer.RenderBeginTag(HtmlTextWriterTag.Tr);
             writer.AddStyleAttribute(HtmlTextWriterStyle.Width, RowHeaderWidth + "px");
             writer.AddStyleAttribute(HtmlTextWriterStyle.BackgroundColor, ColorTranslator.ToHtml(RowHeaderBackColor));
-            writer.AddStyleAttribute(HtmlTextWriterStyle.Border, "1px solid " + ColorTranslator.ToHtml(BorderColor));
+            writer.AddStyleAttribute("border", "1px solid " + ColorTranslator.ToHtml(BorderColor));
             writer.RenderBeginTag(HtmlTextWriterTag.Td);
             writer.AddAttribute(HtmlTextWriterAttribute.Cellpadding, "0");
             writer.AddAttribute(HtmlTextWriterAttribute.Cellspacing, "0");
@@ -258,7 +262,7 @@ namespace DayPilot.Web.Ui {
                 writer.RenderBeginTag(HtmlTextWriterTag.Td);
                 writer.AddStyleAttribute(HtmlTextWriterStyle.Height, (CellHeight - 1) + "px");
                 writer.AddStyleAttribute(HtmlTextWriterStyle.Width, RowHeaderWidth + "px");
-                writer.AddStyleAttribute(HtmlTextWriterStyle.BorderBottom, "1px solid " + ColorTranslator.ToHtml(HeaderSeparatorColor));
+                writer.AddStyleAttribute("border-bottom", "1px solid " + ColorTranslator.ToHtml(HeaderSeparatorColor));
                 writer.RenderBeginTag(HtmlTextWriterTag.Div);
                 writer.Write("Resource");
                 writer.RenderEndTag();
@@ -268,7 +272,7 @@ namespace DayPilot.Web.Ui {
             writer.RenderEndTag();
             writer.RenderEndTag();
             writer.AddStyleAttribute(HtmlTextWriterStyle.BackgroundColor, ColorTranslator.ToHtml(CellBusinessBackColor));
-            writer.AddStyleAttribute(HtmlTextWriterStyle.Border, "1px solid " + ColorTranslator.ToHtml(BorderColor));
+            writer.AddStyleAttribute("border", "1px solid " + ColorTranslator.ToHtml(BorderColor));
             writer.RenderBeginTag(HtmlTextWriterTag.Td);
             writer.RenderEndTag();
             writer.RenderEndTag();
@@ -332,7 +336,7 @@ namespace DayPilot.Web.Ui {
                 return result;
             }
             foreach (Data.Event item in Items) {
-                BeforeEventRenderEventArgs args = new BeforeEventRenderEventArgs(item, TagFields);
+                BeforeEventRenderEventArgs args = new BeforeEventRenderEventArgs(item, TagFields, null);
                 args.DurationBarColor = ColorTranslator.ToHtml(this.DurationBarColor);
                 args.BackgroundColor = ColorTranslator.ToHtml(EventBackColor);
                 args.InnerHTML = item.Text;
@@ -442,35 +446,35 @@ namespace DayPilot.Web.Ui {
                     break;
                 case "EventClick":
                     if (EventClick != null) {
-                        EventClickEventArgs args = new EventClickEventArgs(controlParameters, TagFields, data);
+                        EventClickEventArgs args = new EventClickEventArgs(controlParameters, data);
                         args.source = this.Page.IsCallback ? EventSource.CallBack : EventSource.PostBack;
                         EventClick(this, args);
                     }
                     break;
                 case "EventMove":
                     if (EventMove != null) {
-                        EventMoveEventArgs args = new EventMoveEventArgs(controlParameters, TagFields, data);
+                        EventMoveEventArgs args = new EventMoveEventArgs(controlParameters, data);
                         args.source = this.Page.IsCallback ? EventSource.CallBack : EventSource.PostBack;
                         EventMove(this, args);
                     }
                     break;
                 case "EventResize":
                     if (EventResize != null) {
-                        EventResizeEventArgs args = new EventResizeEventArgs(controlParameters, TagFields, data);
+                        EventResizeEventArgs args = new EventResizeEventArgs(controlParameters, data);
                         args.source = this.Page.IsCallback ? EventSource.CallBack : EventSource.PostBack;
                         EventResize(this, args);
                     }
                     break;
                 case "EventRightClick":
                     if (EventRightClick != null) {
-                        EventRightClickEventArgs args = new EventRightClickEventArgs(controlParameters, TagFields, data);
+                        EventRightClickEventArgs args = new EventRightClickEventArgs(controlParameters, data);
                         args.source = this.Page.IsCallback ? EventSource.CallBack : EventSource.PostBack;
                         EventRightClick(this, args);
                     }
                     break;
                 case "EventMenuClick":
                     if (EventMenuClick != null) {
-                        EventMenuClickEventArgs args = new EventMenuClickEventArgs(controlParameters, TagFields, data);
+                        EventMenuClickEventArgs args = new EventMenuClickEventArgs(controlParameters, data);
                         args.source = this.Page.IsCallback ? EventSource.CallBack : EventSource.PostBack;
                         EventMenuClick(this, args);
                     }
@@ -1738,7 +1742,7 @@ namespace DayPilot.Web.Ui {
             DateTime now = StartDate;
             DateTime next = now.AddMinutes(CellDuration);
             bool previousRemoved = false;
-            while (next < e) {
+            while (next <= e) {
                 if (includeCell(now, next)) {
                     TimeCell c = new TimeCell();
                     c.start = now;

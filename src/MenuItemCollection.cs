@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using System.Collections;
 
-using DayPilot.Web.Ui.Serialization.JSON;
 using System.Web.UI.WebControls;
 
 namespace DayPilot.Web.Ui {

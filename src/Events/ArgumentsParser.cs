@@ -25,7 +25,7 @@ namespace DayPilot.Web.Ui.Events
                 case "RCK:":
                     return new EventRightClickEventArgs(vars, fields);
                 case "DEL:":
-                    return new EventDeleteEventArgs(vars, fields);
+                    return new Calendar.EventDeleteEventArgs(vars, fields);
                 case "HEA:":
                     return new HeaderClickEventArgs(vars);
                 case "FRE:":

@@ -24,6 +24,19 @@ namespace DayPilot.Web.Ui.Events.Calendar
             
             Data = data;
         }
+
+        /// <summary>
+        /// PostBack form: value, start, end, text, resource, then one value per tag field.
+        /// </summary>
+        internal EventDeleteEventArgs(string[] vars, string[] fields)
+        {
+            Id = DayPilot.Utils.Encoder.UrlDecode(vars[0]);
+            Start = DayPilot.Utils.Encoder.UrlDecodeDateTime(vars[1]);
+            End = DayPilot.Utils.Encoder.UrlDecodeDateTime(vars[2]);
+            Text = DayPilot.Utils.Encoder.UrlDecode(vars[3]);
+            ResourceId = DayPilot.Utils.Encoder.UrlDecode(vars[4]);
+            Tag = tagFromVars(vars, 5, fields);
+        }
         
         /// <summary>
         /// Event text label (as displayed in the calendar).

@@ -1,9 +1,10 @@
 using System;
 using DayPilot.Web.Ui.Data;
-using DayPilot.Web.Ui.Enums.Scheduler;
 using DayPilot.Web.Ui.Events;
 
 namespace DayPilot.Web.Ui.Events.Scheduler {
+    public delegate void BeforeEventRenderEventHandler(object sender, BeforeEventRenderEventArgs e);
+
     /// <summary>
     /// Event arguments for OnBeforeEventRender event.
     /// </summary>

@@ -1,0 +1,8 @@
+namespace DayPilot.Web.Ui.Enums.Calendar
+{
+    public enum EventSelectChange
+    {
+        Selected,
+        Deselected
+    }
+}
