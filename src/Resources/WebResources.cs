@@ -1,0 +1,5 @@
+using System.Web.UI;
+
+// The client scripts, served through WebResource.axd as DayPilot.Resources.<file>.
+[assembly: WebResource("DayPilot.Resources.Common.js", "text/javascript")]
+[assembly: WebResource("DayPilot.Resources.SchedulerDynamic.js", "text/javascript")]
