@@ -145,7 +145,7 @@
     <DayPilot:DayPilotSchedulerDynamic ID="DayPilotScheduler1" runat="server"
         DataStartField="Start" DataEndField="End" DataTextField="Text" DataValueField="Id"
         DataResourceField="Resource" DataTagFields="Owner"
-        Days="3" CellDuration="60" CellWidth="40" Width="900" Height="250"
+        Days="3" CellDuration="60" CellWidth="40"
         ContextMenuID="DayPilotMenu1"
         EventClickHandling="CallBack" EventMoveHandling="CallBack" EventResizeHandling="CallBack"
         TimeRangeSelectedHandling="CallBack"

@@ -22,3 +22,29 @@ async function open(browser, path) {
 }
 
 module.exports = { launch, open, SITE_URL };
+
+// Drags the mouse from one point to another in steps, as a user does.
+async function drag(page, from, to) {
+  await page.mouse.move(from.x, from.y);
+  await page.mouse.down();
+  await page.mouse.move(to.x, to.y, { steps: 5 });
+  await page.mouse.up();
+}
+
+// The centre of the scheduler cell in row and column (all columns of all rows, in order).
+async function cell(page, row, column) {
+  const cells = page.locator('.scheduler_cell');
+  const columns = (await cells.count()) / (await page.locator('.scheduler_rowheader').count());
+  const box = await cells.nth(row * columns + column).boundingBox();
+  return { x: box.x + box.width / 2, y: box.y + box.height / 2 };
+}
+
+// Waits until #status starts with the text and returns it.
+async function status(page, start) {
+  await page.waitForFunction((s) => document.getElementById('status').textContent.startsWith(s), start);
+  return page.textContent('#status');
+}
+
+module.exports.drag = drag;
+module.exports.cell = cell;
+module.exports.status = status;
