@@ -5,7 +5,7 @@
 <%@ Import Namespace="DayPilot.Web.Ui.Events.Scheduler" %>
 <script runat="server">
     // A scheduler for the browser tests. The query string sets the *Handling properties
-    // (click, move, resize, select, right), ShowNonBusiness (business=0), ResourcesStatic
+    // (click, move, resize, select, right; right=ContextMenu opens Menu1, or Menu2 for Bob's events), ShowNonBusiness (business=0), ResourcesStatic
     // (static=1) and handlers that throw (throw=1). The list is laid anew on every GET.
     public class Ev {
         public string Id { get; set; }
@@ -102,11 +102,18 @@
         Scheduler.Update("scroll " + Scheduler.ViewPort.Start.ToString("s") + " " + Scheduler.ViewPort.End.ToString("s"), CallBackUpdateType.None);
     }
 
+    protected void OnEventMenuClick(object sender, EventMenuClickEventArgs e) {
+        events.Remove(find(e.Id));
+        bind();
+        report("menu " + e.Command + " " + e.Id + " " + e.Start.ToString("s") + " " + e.Resource + " " + e.Tag["Owner"]);
+    }
+
     protected void OnBeforeEventRender(object sender, BeforeEventRenderEventArgs e) {
         e.Html = e.Text + " [" + e.Tag["Owner"] + "]";
         e.ToolTip = "tip " + e.Text;
         if (e.Tag["Owner"] == "Bob") {
             e.BackgroundColor = "#aaddff";
+            e.ContextMenuClientName = "menu2";
         }
     }
 
@@ -142,7 +149,7 @@
         EventRightClickJavaScript="document.getElementById('status').innerHTML = 'js right ' + e.value();"
         TimeRangeSelectedJavaScript="document.getElementById('status').innerHTML = 'js select ' + start + ' ' + end + ' ' + resource;"
         CallBackErrorJavaScript="document.getElementById('status').innerHTML = 'error ' + result.substring(result.indexOf('$$$') + 3);"
-        OnEventClick="OnEventClick" OnEventRightClick="OnEventRightClick" OnEventMove="OnEventMove"
+        ContextMenuID="Menu1" OnEventMenuClick="OnEventMenuClick" OnEventClick="OnEventClick" OnEventRightClick="OnEventRightClick" OnEventMove="OnEventMove"
         OnEventResize="OnEventResize" OnTimeRangeSelected="OnTimeRangeSelected" OnCommand="OnCommand"
         OnRefresh="OnRefresh" OnScroll="OnScroll" OnBeforeEventRender="OnBeforeEventRender"
         OnBeforeCellRender="OnBeforeCellRender" OnBeforeResHeaderRender="OnBeforeResHeaderRender">
@@ -153,6 +160,15 @@
             <DayPilot:Resource Name="Row D" Value="D" />
         </Resources>
     </DayPilot:DayPilotSchedulerDynamic>
+    <DayPilot:DayPilotMenu ID="Menu1" runat="server" ClientObjectName="menu1" ShowMenuTitle="true" MenuTitle="Actions"
+        Theme="mytheme" ZIndex="50" HideOnMouseOut="true">
+        <DayPilot:MenuItem Text="Show" Action="JavaScript" JavaScript="document.getElementById('status').innerHTML = 'js menu ' + e.value();" />
+        <DayPilot:MenuItem Text="Delete" Action="CallBack" Command="delete" />
+        <DayPilot:MenuItem Text="Remove" Action="PostBack" Command="remove" />
+    </DayPilot:DayPilotMenu>
+    <DayPilot:DayPilotMenu ID="Menu2" runat="server" ClientObjectName="menu2">
+        <DayPilot:MenuItem Text="Other" Action="JavaScript" JavaScript="document.getElementById('status').innerHTML = 'other ' + e.value();" />
+    </DayPilot:DayPilotMenu>
 </form>
 </body>
 </html>
