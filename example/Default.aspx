@@ -150,6 +150,7 @@
         EventClickHandling="CallBack" EventMoveHandling="CallBack" EventResizeHandling="CallBack"
         TimeRangeSelectedHandling="CallBack"
         AfterRenderJavaScript="if (data) { document.getElementById('status').innerHTML = data; }"
+        AfterEventRenderJavaScript="div.onmouseover = function() { DayPilotBubble1.showEvent(e); };"
         OnEventMove="Scheduler_EventMove" OnEventResize="Scheduler_EventResize"
         OnTimeRangeSelected="Scheduler_TimeRangeSelected" OnEventMenuClick="Scheduler_EventMenuClick"
         OnCommand="Scheduler_Command" OnEventClick="Scheduler_EventClick" OnScroll="Scheduler_Scroll"
@@ -173,6 +174,12 @@
         OnRenderEventBubble="Bubble_RenderEventBubble" OnRenderResourceBubble="Bubble_RenderResourceBubble"
         OnRenderCellBubble="Bubble_RenderCellBubble" OnRenderTimeBubble="Bubble_RenderTimeBubble" />
 
+    <p>
+        Bubbles:
+        <span onmouseover="DayPilotBubble1.showResource({value: 'A', name: 'Room A'});">room A</span> |
+        <span onmouseover="DayPilotBubble1.showCell('2026-12-14T12:00:00', '2026-12-14T13:00:00', 'B');">a cell</span> |
+        <span onmouseover="DayPilotBubble1.showTime('2026-12-14T09:00:00', '2026-12-14T10:00:00');">a time</span>
+    </p>
     <p>
         Date: <asp:TextBox ID="TextBox1" runat="server" />
         <DayPilot:DayPilotDatePicker ID="DayPilotDatePicker1" runat="server" TargetID="TextBox1" />

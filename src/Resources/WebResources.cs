@@ -4,3 +4,4 @@ using System.Web.UI;
 [assembly: WebResource("DayPilot.Resources.Common.js", "text/javascript")]
 [assembly: WebResource("DayPilot.Resources.SchedulerDynamic.js", "text/javascript")]
 [assembly: WebResource("DayPilot.Resources.Menu.js", "text/javascript")]
+[assembly: WebResource("DayPilot.Resources.Bubble.js", "text/javascript")]
