@@ -5,3 +5,5 @@ using System.Web.UI;
 [assembly: WebResource("DayPilot.Resources.SchedulerDynamic.js", "text/javascript")]
 [assembly: WebResource("DayPilot.Resources.Menu.js", "text/javascript")]
 [assembly: WebResource("DayPilot.Resources.Bubble.js", "text/javascript")]
+[assembly: WebResource("DayPilot.Resources.Navigator.js", "text/javascript")]
+[assembly: WebResource("DayPilot.Resources.Datepicker.js", "text/javascript")]
