@@ -112,10 +112,10 @@ test('a handler that throws ends in CallBackErrorJavaScript', async () => {
 
 test('callback changes to view state outlive the next callback and a postback', async () => {
   const page = await open(browser, 'test/Scheduler.aspx');
-  await page.evaluate(() => dps.commandCallBack('next'));
-  await status(page, 'command');
-  await page.evaluate(() => dps.commandCallBack('next'));
-  await status(page, 'command next');
+  await page.evaluate(() => dps.commandCallBack('next', { note: '1' }));
+  await status(page, 'command next 1');
+  await page.evaluate(() => dps.commandCallBack('next', { note: '2' }));
+  await status(page, 'command next 2');
   assert.strictEqual(await page.locator('.scheduler_timeheadergroup').first().textContent(), '9 January 2026');
   await page.click('#Post');
   await page.waitForLoadState();
