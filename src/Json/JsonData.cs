@@ -14,11 +14,7 @@ namespace DayPilot.Json
     {
         None,
         Object,
-        Array,
-        String,
-        Int,
-        Double,
-        Boolean
+        Array
     }
 
     /// <summary>

@@ -68,14 +68,9 @@ DayPilotDynamic.Dynamic = function(id) {
         var step = this.cellDuration * 60000;
         var now = this.start;
         var next = now + step;
-        var removed = false;
         while (next <= end) {
             if (this.includeCell(now, next)) {
-                timeline.push({ start: now, end: next, breakBefore: removed });
-                removed = false;
-            }
-            else {
-                removed = true;
+                timeline.push({ start: now, end: next });
             }
             now = next;
             next = now + step;
