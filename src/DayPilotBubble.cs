@@ -376,7 +376,7 @@ namespace DayPilot.Web.Ui
 
             sb.AppendLine(ClientObjectName + ".corners = '" + Corners + "';");
             sb.AppendLine(ClientObjectName + ".showLoadingLabel = " + ShowLoadingLabel.ToString().ToLower() + ";");
-            sb.AppendLine(ClientObjectName + ".loadingText = '" + LoadingText + "';");
+            sb.AppendLine(ClientObjectName + ".loadingText = '" + HttpUtility.JavaScriptStringEncode(LoadingText) + "';");
             sb.AppendLine(ClientObjectName + ".useShadow = " + UseShadow.ToString().ToLower() + ";");
             sb.AppendLine(ClientObjectName + ".position = '" + Position + "';");
             sb.AppendLine(ClientObjectName + ".showArrow = false;");

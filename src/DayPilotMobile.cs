@@ -289,14 +289,14 @@ namespace DayPilot.Web.Ui
                     DateTime start = new DateTime(d.Start.Year, d.Start.Month, d.Start.Day, BusinessBeginsHour, 0, 0);
                     blocks.Add(new TimeBlock(TimeBlockType.Break, start, start, null));
 
-                    DateTime end = new DateTime(d.Start.Year, d.Start.Month, d.Start.Day, BusinessEndsHour, 0, 0);
+                    DateTime end = new DateTime(d.Start.Year, d.Start.Month, d.Start.Day).AddHours(BusinessEndsHour);
                     blocks.Add(new TimeBlock(TimeBlockType.Break, end, end, null));
                 }
                 // With equal starts, the longer block comes first, so an event starting exactly at
                 // a business hour is listed before the zero-length mark.
                 blocks.Sort();
 
-                // The timer tracks the end of the last block written. The gap from it to the next
+                // The timer tracks the latest end of the blocks written. The gap from it to the next
                 // block's start becomes a free-time link.
                 DateTime timer = d.Start;
                 foreach (TimeBlock tb in blocks.queue)
@@ -338,8 +338,9 @@ namespace DayPilot.Web.Ui
                             throw new ArgumentOutOfRangeException();
                     }
                     // A following block that starts before this end gets no free link in front of
-                    // it, because that gap is negative.
-                    timer = tb.End;
+                    // it, because that gap is negative. A block that ends earlier, e.g. one nested
+                    // in a longer event, leaves the timer where it is.
+                    if (tb.End > timer) timer = tb.End;
                 }
                 // Closes the day with the gap up to the following midnight. For example, a last
                 // event ending at 17:30 gives a 390 min link.

@@ -247,6 +247,7 @@ namespace DayPilot.Web.Ui {
             writer.RenderBeginTag(HtmlTextWriterTag.Td);
             writer.Write("&nbsp;");
             writer.RenderEndTag();
+            writer.RenderEndTag();
             writer.RenderBeginTag(HtmlTextWriterTag.Tr);
             writer.AddStyleAttribute(HtmlTextWriterStyle.Width, RowHeaderWidth + "px");
             writer.AddStyleAttribute(HtmlTextWriterStyle.BackgroundColor, ColorTranslator.ToHtml(RowHeaderBackColor));

@@ -100,8 +100,8 @@ namespace DayPilot.Web.Ui.Data
             var list = GetList();
             string s = SimpleJsonSerializer.Serialize(list);
             var code = Encoding.ASCII.GetBytes(s);
-            var crypto = new SHA1CryptoServiceProvider();
-            return Convert.ToBase64String(crypto.ComputeHash(code));
+            using (var crypto = new SHA1CryptoServiceProvider())
+                return Convert.ToBase64String(crypto.ComputeHash(code));
 
         }
     }

@@ -41,6 +41,7 @@ namespace DayPilot.Tests
             m.EventNavigateUrl = "event?id={0}";
             m.DataSource = new List<Item> {
                 new Item { Start = day.AddDays(1).AddHours(13), End = day.AddDays(1).AddHours(14), Name = "Lunch", Id = "3" },
+                new Item { Start = day.AddDays(1).AddHours(12), End = day.AddDays(1).AddHours(16), Name = "Workshop", Id = "4" },
                 new Item { Start = day.AddHours(22), End = day.AddDays(1).AddHours(2), Name = "Night <shift>", Id = "2" },
                 new Item { Start = day.AddHours(10), End = day.AddHours(11), Name = "Standup", Id = "1" },
             };
@@ -69,7 +70,9 @@ namespace DayPilot.Tests
                     "<b>2026-12-15</b>",
                     "00:00-02:00 <a href=\"event?id=2\">Night &lt;shift&gt;</a>",
                     "---- 09:00 ----",
+                    "12:00-16:00 <a href=\"event?id=4\">Workshop</a>",
                     "13:00-14:00 <a href=\"event?id=3\">Lunch</a>",
+                    "href=\"free?from=2026-12-15T16:00:00&amp;to=2026-12-15T18:00:00\">120</a> min",
                     "---- 18:00 ----",
                     "href=\"free?from=2026-12-15T18:00:00&amp;to=2026-12-16T00:00:00\">360</a> min",
                 };
@@ -80,6 +83,11 @@ namespace DayPilot.Tests
                     Assert.True(found >= 0, "Missing in order: " + part + "\n" + html);
                     at = found + part.Length;
                 }
+
+                // A business day ending at midnight marks it at the day's end.
+                m.BusinessEndsHour = 24;
+                html = render(m);
+                Assert.Matches("(?s)Night &lt;shift&gt;</a>.*---- 00:00 ----.*<b>2026-12-15</b>.*Lunch.*---- 00:00 ----", html);
             }
             finally
             {

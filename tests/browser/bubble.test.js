@@ -20,7 +20,7 @@ test('hovering an event shows the loading text, then RenderEventBubble\'s HTML, 
   await page.waitForTimeout(150);
   assert.strictEqual(await bubble(page).count(), 0);
   await page.waitForSelector('.mybubble_main');
-  assert.strictEqual(await bubble(page).textContent(), 'Wait...');
+  assert.strictEqual(await bubble(page).textContent(), 'It\'s loading...');
   await page.waitForSelector('.mybubble_main b');
   assert.strictEqual(await bubble(page).innerHTML(), '<b>event</b> 1 Alpha 2026-01-05T02:00:00 2026-01-05T04:00:00 B Ann');
   await page.mouse.move(700, 500);

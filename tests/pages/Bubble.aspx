@@ -66,7 +66,7 @@
         </Resources>
     </DayPilot:DayPilotSchedulerDynamic>
     <DayPilot:DayPilotBubble ID="Bubble" runat="server" ClientObjectName="bubble" ShowAfter="300" HideAfter="300"
-        LoadingText="Wait..." Width="250" BackColor="#ffffcc" BorderColor="#ff0000" UseShadow="true" ZIndex="40" Theme="mybubble" />
+        LoadingText="It's loading..." Width="250" BackColor="#ffffcc" BorderColor="#ff0000" UseShadow="true" ZIndex="40" Theme="mybubble" />
 </form>
 </body>
 </html>

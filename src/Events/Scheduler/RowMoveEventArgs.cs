@@ -62,6 +62,9 @@ namespace DayPilot.Web.Ui.Events.Scheduler
             ResourceCollection TargetParent = Resources.FindParentCollection(Target);
 
             int TargetPosition = TargetParent.IndexOf(Target);
+            // Removing Source from above Target in the same parent shifts Target up by one.
+            if (SourceParent == TargetParent && SourceParent.IndexOf(Source) < TargetPosition)
+                TargetPosition--;
 
             switch (Position)
             {

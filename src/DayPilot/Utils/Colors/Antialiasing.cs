@@ -19,9 +19,10 @@ namespace DayPilot.Utils.Colors {
             graphics.SmoothingMode = SmoothingMode.AntiAlias;
             // The background must be white because the sampled colors assume a white page behind
             // the corners.
-            graphics.FillRectangle(new SolidBrush(Color.White), 0, 0, bitmap.Width, bitmap.Height);
-            graphics.FillEllipse(new SolidBrush(fill), left, top, size, size);
-            graphics.DrawEllipse(new Pen(border), left, top, size, size);
+            using (Brush white = new SolidBrush(Color.White)) graphics.FillRectangle(white, 0, 0, bitmap.Width, bitmap.Height);
+            using (Brush brush = new SolidBrush(fill)) graphics.FillEllipse(brush, left, top, size, size);
+            using (Pen pen = new Pen(border)) graphics.DrawEllipse(pen, left, top, size, size);
+            graphics.Dispose();
 
             ColorSet set = new ColorSet();
             // Sample points sit on the lower-right arc of the 6x6 circle at the edge, so the
@@ -30,6 +31,7 @@ namespace DayPilot.Utils.Colors {
             set.Color1 = bitmap.GetPixel(left + 5, top + 4);
             set.Color2 = bitmap.GetPixel(left + 6, top + 2);
             set.Color3 = bitmap.GetPixel(left + 6, top + 5);
+            bitmap.Dispose();
 
             return set;
 
