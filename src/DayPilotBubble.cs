@@ -48,7 +48,7 @@ namespace DayPilot.Web.Ui
             {
                 // A null or empty value falls back to ClientID. In design mode there is no client
                 // object, so null is returned.
-                if (string.IsNullOrEmpty((ViewState["ClientObjectName"] as string)))
+                if (string.IsNullOrEmpty(ViewState["ClientObjectName"] as string))
                 {
                     if (DesignMode)
                         return null;

@@ -683,7 +683,7 @@ namespace DayPilot.Web.Ui {
                 TimeSpan endTime = end.TimeOfDay;
                 if (endTime.TotalHours <= BusinessBeginsHour)
                     return false;
-                if (((TimeSpan)start.TimeOfDay).TotalHours >= BusinessEndsHour)
+                if (start.TimeOfDay.TotalHours >= BusinessEndsHour)
                     return false;
             }
             return true;
@@ -1770,7 +1770,7 @@ namespace DayPilot.Web.Ui {
 
             Area area = new Area();
 
-            area.start.x = (int)Math.Floor(((double)scrollX / CellWidth));
+            area.start.x = (int)Math.Floor((double)scrollX / CellWidth);
             area.end.x = (int)Math.Floor((double) (scrollX + width) / CellWidth);
 
             area.start.y = (int)Math.Floor((double)scrollY / CellHeight);

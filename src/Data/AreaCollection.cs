@@ -14,7 +14,7 @@ namespace DayPilot.Web.Ui.Data
     {
         public Area this[int index]
         {
-            get { return ((Area)(List[index])); }
+            get { return (Area)List[index]; }
             set { List[index] = value; }
         }
 
