@@ -186,9 +186,7 @@ namespace DayPilot.Web.Ui {
                 LosFormatter serializer = new LosFormatter(true, ClientID);
                 Hashtable state = (Hashtable)serializer.Deserialize(Context.Request.Params[ClientID + "_vsupdate"]);
                 foreach (DictionaryEntry pair in state) {
-                    string key = (string)pair.Key;
-                    object value = pair.Value;
-                    ViewState[key] = value;
+                    ViewState[(string)pair.Key] = pair.Value;
                 }
             }
 
@@ -1694,8 +1692,7 @@ namespace DayPilot.Web.Ui {
             if (string.IsNullOrEmpty(this.DataTagFields)) {
                 return null;
             }
-            string value = DataTagFields;
-            string[] result = value.Split(',');
+            string[] result = DataTagFields.Split(',');
             for (int i = 0; i < result.Length; i++) {
                 result[i] = result[i].Trim();
             }

@@ -70,8 +70,7 @@ namespace DayPilot.Web.Ui {
 			StringBuilder sb = new StringBuilder();
 			sb.Append("[");
 			foreach (MenuItem item in this) {
-				string val = item.ToJavaScript();
-                sb.Append(val);
+				sb.Append(item.ToJavaScript());
 				bool last = this.IndexOf(item) == this.Count - 1;
 				if (!last) {
 					sb.AppendLine(",");

@@ -116,9 +116,7 @@ namespace DayPilot.Web.Ui.Data
 
         public int Compare(object x, object y)
         {
-            var a = (Event)x;
-            var b = (Event)y;
-            return Compare(a, b);
+            return Compare((Event)x, (Event)y);
         }
 
         #endregion

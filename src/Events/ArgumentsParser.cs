@@ -14,9 +14,8 @@ namespace DayPilot.Web.Ui.Events
             // The first four characters, including the colon, select the argument type. A string
             // shorter than four characters throws ArgumentOutOfRangeException.
             string code = ea.Substring(0, 4);
-            string remainder = ea.Substring(4);
             // The rest is split on '&' and handed unparsed to the chosen argument class.
-            string[] vars = remainder.Split('&');
+            string[] vars = ea.Substring(4).Split('&');
 
             switch (code)
             {

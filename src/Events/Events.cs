@@ -248,9 +248,7 @@ namespace DayPilot.Web.Ui.Events {
             if (multirange != null && multirange.IsArray) {
                 this.Multirange = new List<TimeRangeSelectedEventArgs>();
                 for (int i = 0; i < multirange.Count; i++) {
-                    JsonData item = multirange[i];
-                    var arg = new TimeRangeSelectedEventArgs(item, null);
-                    this.Multirange.Add(arg);
+                    this.Multirange.Add(new TimeRangeSelectedEventArgs(multirange[i], null));
                 }
             }
         }
