@@ -35,7 +35,7 @@ namespace DayPilot.Web.Ui
 
             base.OnLoad(e);
 
-            // Common.js is keyed by the DayPilotCalendar type. Other controls registering the same
+            // Common.js is keyed by the DayPilotBubble type. Other controls registering the same
             // type and key share one include per page. It is registered before Menu.js, and
             // includes are emitted in registration order.
             DayPilot.Web.Ui.Ajax.ScriptManagerHelper.RegisterClientScriptInclude(this, typeof(DayPilotBubble), "common.js", GetResourceUrl("Common.js"));

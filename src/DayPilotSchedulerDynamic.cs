@@ -717,15 +717,15 @@ namespace DayPilot.Web.Ui {
             Area area = getArea(scrollX, scrollY);
             int cells = area.end.x - area.start.x + 1;
 
-            int x = 0;
+            int row = 0;
             foreach (string res in ViewPort.Resources) {
-                result[x] = new string[cells];
+                result[row] = new string[cells];
                 for (int i = 0; i < cells; i++) {
                     DateTime cellStart = timeline[area.start.x + i].start;
                     DateTime cellEnd = timeline[area.start.x + i].end;
-                    ((string[])result[x])[i] = getCellColor(cellStart, cellEnd, res);
+                    ((string[])result[row])[i] = getCellColor(cellStart, cellEnd, res);
                 }
-                x++;
+                row++;
             }
 
             return result;
@@ -819,7 +819,7 @@ namespace DayPilot.Web.Ui {
                 string name = DataBinder.GetPropertyValue(o, DataTextField, null);
                 string id = DataBinder.GetPropertyValue(o, DataValueField, null);
                 string column = Convert.ToString(DataBinder.GetPropertyValue(o, DataResourceField, null));
-                string tagJson = null;
+                string tag = null;
                 if (TagFields != null) {
 
                     string[] values = new string[TagFields.Length];
@@ -827,10 +827,10 @@ namespace DayPilot.Web.Ui {
                         string value = Convert.ToString(DataBinder.GetPropertyValue(o, TagFields[i], null));
                         values[i] = DayPilot.Utils.Encoder.UrlEncode(value);
                     }
-                    tagJson = String.Join("&", values);
+                    tag = String.Join("&", values);
                 }
  
-                ((ArrayList) ViewState["Items"]).Add(new DayPilot.Web.Ui.Data.Event(d1, d2, id, name, column, tagJson, false));
+                ((ArrayList) ViewState["Items"]).Add(new DayPilot.Web.Ui.Data.Event(d1, d2, id, name, column, tag, false));
             }
 
             ((ArrayList) ViewState["Items"]).Sort(new DayPilot.Web.Ui.Data.EventComparer());
